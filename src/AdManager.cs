@@ -1,6 +1,11 @@
 using UnityEngine;
 using System.Collections;
 
+/// <summary>
+/// Parameterless callback types used by the ad manager.
+/// </summary>
+public delegate void delegater_bswc();
+public delegate void delegater_bsar();
 public delegate void delegater_adManager();
 
 /// <summary>

@@ -200,7 +200,7 @@ public class ButtonSpAdReward : MonoBehaviour
         if (_interactive == true) {
             TouchState touchState = TouchManager.GetTouchState();
             Vector2 touchLoc = TouchManager.GetTouchWorldLocation(Camera.main);
-            if (touchState == TouchState.Begin) {
+            if (touchState == TouchState.Began) {
                 if (containsPoint(_sr_bsr_body, touchLoc)) {
                     _interactive = false;
                     _animation_bsr_body = true;

@@ -57,7 +57,7 @@ public class ButtonSpTransition : MonoBehaviour
         if (_PERMIT_PUSH) {
             TouchState touchState = TouchManager.GetTouchState();
             Vector2 touchLoc = TouchManager.GetTouchWorldLocation(Camera.main);
-            if (touchState == TouchState.Begin) {
+            if (touchState == TouchState.Began) {
                 if (containsPoint(_sr, touchLoc)) {
                     _PERMIT_PUSH = false;
                     _animation = true;

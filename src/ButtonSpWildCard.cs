@@ -78,7 +78,7 @@ public class ButtonSpWildCard : MonoBehaviour
         if (_PERMIT_PUSH_WC && _interactive) {
             TouchState touchState = TouchManager.GetTouchState();
             Vector2 touchLoc = TouchManager.GetTouchWorldLocation(Camera.main);
-            if (touchState == TouchState.Begin) {
+            if (touchState == TouchState.Began) {
                 if (containsPoint(_sr, touchLoc)) {
                     _PERMIT_PUSH_WC = false;
                     _interactive = false;

@@ -15,6 +15,7 @@ public class MyAdBar : MonoBehaviour {
 				_cameraViewMinLocVec = Camera.main.ViewportToWorldPoint(new Vector2(0f, 0f));
 				_location = new Vector2 (0, _cameraViewMinLocVec.y-2);
 				transform.position = _location;
+				show();
 		}
 		
 		void show(){

@@ -24,6 +24,7 @@ public class MyAdButton : MonoBehaviour {
 		}
 		
 		void jumpToPage(){
+				Application.OpenURL("https://apps.apple.com/app/id" + _id_iosapp);
 		}
 		
 		/// <summary>

@@ -314,7 +314,7 @@ public class Player : MonoBehaviour {
 		TouchState ts = TouchManager.GetTouchState ();
 
 		//begin TURRET rotation.
-		if (ts == TouchState.kBegin && this._state == State.kDefault) {
+		if (ts == TouchState.Began && this._state == State.kDefault) {
 			this._state = State.kTurningTurret;
 			// The target angle is measured from the turret to the touch point in world space, in
 			// degrees from the +x axis.
