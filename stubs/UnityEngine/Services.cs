@@ -24,7 +24,8 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate = -1;
 		public static bool isEditor { get { return false; } }
-		public static bool isShowingSplashScreen { get { return false; } }
+		/// <summary>Unity's own splash covers the first second after start.</summary>
+		public static bool isShowingSplashScreen { get { return Time.frameCount <= 60; } }
 		/// <summary>The last page asked for; nothing is opened.</summary>
 		public static string openedURL;
 		public static void OpenURL(string url)
