@@ -367,9 +367,9 @@ public class Player : MonoBehaviour {
 
 			this._sc.effectFire01();
 
-			// Measured from the turret to the body, so a positive value turns the body at 10
-			// degrees per frame in the positive direction.
-			float destAngle = Mathf.DeltaAngle (this._rotationTurret, this._rotationBody);
+			// Measured from the body to the turret, so the body turns at 10 degrees per frame
+			// until it matches the turret.
+			float destAngle = Mathf.DeltaAngle (this._rotationBody, this._rotationTurret);
 			this._rotLeftBody = Mathf.Abs(destAngle);
 			if(destAngle > 0f)
 			{

@@ -100,7 +100,7 @@ public class iTween : MonoBehaviour {
 			_end = new Vector3 (Number (_args, "x", 0f), Number (_args, "y", 0f), 0f);
 			_home = _start;
 			foreach (iTween other in GetComponents<iTween> ()) {
-				if (other != this && other._running && !other._stopped && other._kind == Kind.Shake) _home = other._home;
+				if (other != this && other._running && other._kind == Kind.Shake) _home = other._home;
 			}
 			return;
 		}
