@@ -458,6 +458,8 @@ namespace GameHost
 			T e = go.AddComponent<T>();
 			e._bulletLifeTimeFps = 90;
 			e._bulletSpeed = 0.08f;
+			e._distMinShootPlayer = 1.5f;
+			e._aimDegShootPlayer = 10f;
 			return go;
 		}
 

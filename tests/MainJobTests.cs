@@ -114,4 +114,122 @@ public class MainJobTests
 		Play.Frames(160);
 		Assert.False(Pl._invincible);
 	}
+
+	[Fact]
+	public void Enemies_EachTypeShoots_PlayerBulletScoresNice()
+	{
+		foreach (string type in new[] { "A", "B", "C", "D" }) {
+			StartMain();
+			Enemies ens = Play.Get<Enemies>("Enemies");
+			typeof(Enemies).GetMethod("addEnemy" + type, new System.Type[0]).Invoke(ens, null);
+			BulletEs bes = Play.Get<BulletEs>("BulletEs");
+			for (int i = 0; i < 400 && bes.getBulletPsCount() == 0; i++) Play.Frames(1);
+			Assert.True(bes.getBulletPsCount() > 0, type + " never shot");
+		}
+		int before = int.Parse(Score.Substring(6));
+		Shoot(GameObject.Find("EnemyD(Clone)"));
+		Assert.Equal(before + 300, int.Parse(Score.Substring(6)));
+		Assert.True(Play.Get<SpriteRenderer>("LS05_nice").color.a > 0f);
+		Assert.Equal(0, Play.Get<Enemies>("Enemies").getEnemyCount());
+	}
+
+	[Fact]
+	public void CornerSensor_PilotStayingInACorner_SpawnsEnemyAThere()
+	{
+		StartMain();
+		ClearStage();
+		Enemies ens = Play.Get<Enemies>("Enemies");
+		for (int i = 0; i < 400 && ens.getEnemyCount() == 0; i++) Play.Frames(1);
+		Shoot(GameObject.Find("EnemyA(Clone)"));
+		Assert.Equal(0, ens.getEnemyCount());
+		GameObject.Find("Player").transform.position = new Vector3(-2.9f, -5.3f, 0f);
+		Play.Frames(170);
+		Assert.Equal(0, ens.getEnemyCount());
+		Play.Frames(15);
+		Assert.Equal(1, ens.getEnemyCount());
+		Vector3 spawned = GameObject.Find("EnemyA(Clone)").transform.position;
+		Assert.True(spawned.x < -3.2f && spawned.y < -5.6f);
+	}
+
+	[Fact]
+	public void Damage_CostsLivesWithKickbackAndBlink_GameOverThenResult()
+	{
+		StartMain();
+		Transform pilot = GameObject.Find("Player").transform;
+		for (int life = 3; life > 0; life--) {
+			Vector3 at = pilot.position;
+			GameObject.Find("Meteor(Clone)").transform.position = at + new Vector3(0.3f, 0f, 0f);
+			Play.Frames(2);
+			Assert.Equal(life - 1, Pl.getLifeCount());
+			if (life == 1) break;
+			Assert.True(pilot.position.x < at.x - 0.5f);
+			Assert.Equal(0f, Play.Get<SpriteRenderer>("body").color.a);
+			Play.Frames(60);
+			Assert.Equal(0f, Play.Get<SpriteRenderer>("Life" + life).color.a);
+			Play.Frames(125);
+			Assert.Equal(1f, Play.Get<SpriteRenderer>("body").color.a);
+		}
+		Assert.False(Play.Get<SpriteRenderer>("body").enabled);
+		Play.Frames(125);
+		Assert.Equal(1f, Play.Get<SpriteRenderer>("LS17_drawn").color.a);
+		Play.Frames(60);
+		Assert.Equal(0.66f, Play.Get<SpriteRenderer>("FrontFader").color.a, 3);
+		Play.Tap(0f, 0f);
+		Assert.Equal("MainScene", Engine.SceneName);
+		Play.Frames(120);
+		string score = Score.Substring(6);
+		Play.Tap(0f, 0f);
+		Play.Until("ResultScene", 60);
+		Assert.Equal(score, Play.Get<Text>("LabelScore").text);
+		Assert.Equal("stage: 01", Play.Get<Text>("LabelStage").text);
+	}
+
+	[Fact]
+	public void Pearls_SmallMeteorDropsPearl_PilotFindsIt_ResultStoresIt()
+	{
+		StartMain();
+		GameObject m = GameObject.Find("Meteor(Clone)");
+		Shoot(m);
+		Shoot(m);
+		Transform meteors = GameObject.Find("Meteors").transform;
+		for (int i = 0; i < meteors.childCount; i++) {
+			if (meteors.GetChild(i).GetComponent<Meteor>().getSize() == 1) {
+				Shoot(meteors.GetChild(i).gameObject);
+				break;
+			}
+		}
+		Transform pearl = GameObject.Find("Pearl1").transform;
+		Assert.True(pearl.position.x < 10f);
+		Assert.Equal(20f, GameObject.Find("Pearl2").transform.position.x);
+		int before = int.Parse(Score.Substring(6));
+		GameObject.Find("Player").transform.position = pearl.position;
+		Play.Frames(2);
+		Assert.Equal(before + 3000, int.Parse(Score.Substring(6)));
+		Assert.True(Play.Get<SpriteRenderer>("LS10_find").color.a > 0f);
+		Assert.Null(GameObject.Find("Pearl1"));
+		Engine.LoadScene("ResultScene");
+		Play.Frames(1);
+		Assert.Equal("-1000000000000000-", PlayerPrefs.GetString("KEY_PEARLS", ""));
+		Transform shown = GameObject.Find("Pearls").transform;
+		Assert.True(shown.FindChild("Pearl1").gameObject.activeSelf);
+		Assert.False(shown.FindChild("Pearl2").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void DebugLines_AddDrawKeepsTheLine_DeleteRemovesThem()
+	{
+		Play.Start("MainScene");
+		DebugDrawers dd = Play.Get<DebugDrawers>("DebugDrawers");
+		dd.addDraw(new Vector2(1f, 2f), new Vector2(3f, 4f));
+		dd.addDraw(new Vector2(-1f, -1f));
+		Transform lines = dd.transform;
+		Assert.Equal(2, lines.childCount);
+		LineRenderer first = lines.GetChild(0).GetComponent<LineRenderer>();
+		Assert.Equal(new Vector3(1f, 2f, 0f), first.GetPosition(0));
+		Assert.Equal(new Vector3(3f, 4f, 0f), first.GetPosition(1));
+		Assert.Equal(Vector3.zero, lines.GetChild(1).GetComponent<LineRenderer>().GetPosition(0));
+		dd.deleteDebugDrawers();
+		Play.Frames(1);
+		Assert.Equal(0, lines.childCount);
+	}
 }

@@ -28,11 +28,12 @@ public static class Play
 
 	public static void Frames(int n) { Engine.Run(n); }
 
-	/// <summary>Steps until the scene is the given one, failing after the limit.</summary>
+	/// <summary>Steps until the scene is the given one and has started, failing after the limit.</summary>
 	public static void Until(string scene, int limit = 2000)
 	{
 		for (int i = 0; i < limit && Engine.SceneName != scene; i++) Engine.Step();
 		Assert.Equal(scene, Engine.SceneName);
+		Engine.Step();
 	}
 
 	public static void Down(float x, float y) { Engine.Touch(TouchPhase.Began, (x + 3.2f) * 100f, (y + 5.68f) * 100f); }
