@@ -93,4 +93,57 @@ public class FrontJobTests
 		Play.Tap(0f, 0f);
 		Play.Until("TitleScene", 100);
 	}
+
+	[Fact]
+	public void DeleteButton_HeldFor300Frames_WipesSaveAndReloadsResult()
+	{
+		ResultJobTests.Result(700, 1, () => PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 1));
+		Assert.Equal("00000700", Play.Get<Text>("LabelScore1").text);
+		Play.Down(-2.7f, 5.18f);
+		Play.Frames(200);
+		Assert.Equal(1f, Play.Get<SpriteRenderer>("DebugButton_Delete").color.a);
+		Play.Frames(100);
+		Assert.Equal("ResultScene", Engine.SceneName);
+		Play.Frames(2);
+		Play.Up(-2.7f, 5.18f);
+		Play.Frames(1);
+		Assert.Equal("00000000", Play.Get<Text>("LabelScore1").text);
+		Assert.Equal(":03", Play.Get<Text>("LabelRemain").text);
+		Assert.DoesNotContain("i:700", Play.Saved());
+	}
+
+	[Fact]
+	public void Banners_ResultShowsSlot1_LeavingHidesIt_MainHidesSlot0()
+	{
+		Play.Start("CreditScene");
+		Play.Until("TitleScene");
+		AdfurikunUtility sdk = Play.Get<AdfurikunUtility>("AdfurikunUtility");
+		sdk.showBannerAd(0);
+		Engine.LoadScene("ResultScene");
+		Play.Frames(1);
+		Assert.True(sdk.bannerAd[1].shown);
+		Assert.False(sdk.bannerAd[0].shown);
+		sdk.showBannerAd(0);
+		Engine.LoadScene("MainScene");
+		Assert.False(sdk.bannerAd[0].shown || sdk.bannerAd[1].shown);
+		sdk.showBannerAd(0);
+		Play.Frames(179);
+		Assert.True(sdk.bannerAd[0].shown);
+		Play.Frames(2);
+		Assert.False(sdk.bannerAd[0].shown);
+	}
+
+	[Fact]
+	public void OwnAd_BarSlidesUpIntoView_TapOpensTheAppPage()
+	{
+		Play.Start("TitleScene");
+		Transform bar = GameObject.Find("MyAdBar").transform;
+		Assert.Equal(-7.68f, bar.position.y, 3);
+		Play.Frames(178);
+		Assert.Equal(-7.68f, bar.position.y, 3);
+		Play.Frames(40);
+		Assert.True(bar.position.y >= -5.18f && bar.position.y < -5.0f);
+		Play.Tap(0f, bar.position.y);
+		Assert.Equal("https://apps.apple.com/app/id1000000000", Application.openedURL);
+	}
 }
