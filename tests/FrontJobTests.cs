@@ -97,7 +97,7 @@ public class FrontJobTests
 	[Fact]
 	public void DeleteButton_HeldFor300Frames_WipesSaveAndReloadsResult()
 	{
-		ResultJobTests.Result(700, 1, () => PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 1));
+		Play.Result(700, 1, () => PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 1));
 		Assert.Equal("00000700", Play.Get<Text>("LabelScore1").text);
 		Play.Down(-2.7f, 5.18f);
 		Play.Frames(200);

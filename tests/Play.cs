@@ -26,6 +26,17 @@ public static class Play
 		Engine.Step();
 	}
 
+	/// <summary>A finished run handed over as MainController does: through the ScoreHolder.</summary>
+	public static void Result(int score, int stage, Action before = null)
+	{
+		Start("MainScene", before);
+		ScoreHolder holder = Get<ScoreHolder>("ScoreHolder");
+		holder.setScore(score);
+		holder.setStage(stage);
+		Engine.LoadScene("ResultScene");
+		Frames(1);
+	}
+
 	public static void Frames(int n) { Engine.Run(n); }
 
 	/// <summary>Steps until the scene is the given one and has started, failing after the limit.</summary>

@@ -9,21 +9,10 @@ public class ResultJobTests
 	static string Today { get { return DateTime.Now.ToString("yyyy.MM.dd"); } }
 	static string Text(string name) { return Play.Get<Text>(name).text; }
 
-	/// <summary>A finished run handed over as MainController does: through the ScoreHolder.</summary>
-	public static void Result(int score, int stage, Action before = null)
-	{
-		Play.Start("MainScene", before);
-		ScoreHolder holder = Play.Get<ScoreHolder>("ScoreHolder");
-		holder.setScore(score);
-		holder.setStage(stage);
-		Engine.LoadScene("ResultScene");
-		Play.Frames(1);
-	}
-
 	[Fact]
 	public void Result_RanksAndSavesScore_NewEntryBlinks_RetryAndInfo()
 	{
-		Result(800, 2, () => {
+		Play.Result(800, 2, () => {
 			PlayerPrefs.SetInt("KEY_SCORE_1ST", 500);
 			PlayerPrefs.SetString("KEY_DATE_1ST", "2020.01.01");
 		});
@@ -45,7 +34,7 @@ public class ResultJobTests
 		Assert.Equal(":02", Text("LabelRemain"));
 		Play.Until("MainScene", 60);
 
-		Result(0, 1);
+		Play.Result(0, 1);
 		Vector3 info = GameObject.Find("ButtonSpInfo").transform.position;
 		Assert.Equal(2.7f, info.x, 3);
 		Assert.Equal(5.18f, info.y, 3);
@@ -82,7 +71,7 @@ public class ResultJobTests
 	[Fact]
 	public void PowerUpButton_SavesPowerUpOnce_AndTintsPilot()
 	{
-		Result(0, 1);
+		Play.Result(0, 1);
 		Play.Tap(-1.6f, -3.6f);
 		Assert.Contains("KEY_MODE_POWER_UP\ti:1", Play.Saved());
 		Assert.Equal(new Color(1f, 0f, 1f), Play.Get<SpriteRenderer>("body").color);

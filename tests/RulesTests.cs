@@ -69,7 +69,7 @@ public class RulesTests
 	[Fact]
 	public void ResultCooldown_ZeroPlaysDisableRetry_StagesPast3Add20sEach()
 	{
-		ResultJobTests.Result(0, 6, () => {
+		Play.Result(0, 6, () => {
 			PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 0);
 			PlayerPrefs.SetString("KEY_HOLD_DATE", Stamp(DateTime.Now.AddSeconds(-200)));
 		});
@@ -91,12 +91,12 @@ public class RulesTests
 			PlayerPrefs.SetInt("KEY_SCORE_3RD", 100);
 			PlayerPrefs.SetString("KEY_DATE_2ND", "2020.02.02");
 		};
-		ResultJobTests.Result(500, 1, table);
+		Play.Result(500, 1, table);
 		Assert.Equal("00000500|00000500|00000300", Table());
-		ResultJobTests.Result(400, 1, table);
+		Play.Result(400, 1, table);
 		Assert.Equal("00000500|00000400|00000300", Table());
 		Assert.Equal("2020.02.02", Play.Get<Text>("LabelDate3").text);
-		ResultJobTests.Result(100, 1, table);
+		Play.Result(100, 1, table);
 		Assert.Equal("00000500|00000300|00000100", Table());
 	}
 
