@@ -57,7 +57,6 @@ namespace GameHost
 			go.tag = "MainCamera";
 			go.transform.position = new Vector3(0f, 0f, -10f);
 			Camera cam = go.AddComponent<Camera>();
-			cam.orthographic = true;
 			cam.orthographicSize = 5.68f;
 		}
 

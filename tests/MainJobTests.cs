@@ -43,6 +43,7 @@ public class MainJobTests
 		Assert.Equal(20, GameObject.Find("BackStars").transform.childCount);
 		Assert.Equal(1f, Play.Get<SpriteRenderer>("LS01_you").color.a);
 		Play.Frames(160);
+		Assert.True(GameObject.Find("BackStars").transform.GetChild(0).GetComponent<Animator>().GetBool("blinkFlag"));
 		Assert.Equal(3, Ms.getMeteorsCount());
 		Assert.Equal(1f, Play.Get<SpriteRenderer>("LS02_life").color.a);
 		Assert.Equal(1f, Play.Get<SpriteRenderer>("LS03_ready").color.a);

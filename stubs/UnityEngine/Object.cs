@@ -121,7 +121,6 @@ namespace UnityEngine
 		public static GameObject Find(string name) { return Engine.Find(name); }
 
 		/// <summary>Calls the named method, private ones too, on every MonoBehaviour of this object.</summary>
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
 		{
 			bool received = false;
@@ -175,7 +174,6 @@ namespace UnityEngine
 			co.Step(this);
 			return co;
 		}
-		public void StopAllCoroutines() { _coroutines.Clear(); }
 	}
 
 	public class YieldInstruction { }

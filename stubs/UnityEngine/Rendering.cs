@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
@@ -67,7 +66,6 @@ namespace UnityEngine
 		public float startWidth, endWidth;
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetVertexCount(int count) { Array.Resize(ref _positions, count); }
-		public int positionCount { get { return _positions.Length; } }
 		public void SetPosition(int index, Vector3 position) { _positions[index] = position; }
 		public Vector3 GetPosition(int index) { return _positions[index]; }
 	}

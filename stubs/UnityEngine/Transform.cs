@@ -51,13 +51,7 @@ namespace UnityEngine
 			set { _localAngle = _parent == null ? value : value - _parent.Angle; }
 		}
 
-		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
 		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
-		public Quaternion localRotation
-		{
-			get { return Quaternion.Euler(0f, 0f, _localAngle); }
-			set { _localAngle = value.eulerAngles.z; }
-		}
 
 		public Vector3 lossyScale
 		{
