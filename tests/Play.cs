@@ -17,6 +17,7 @@ public static class Play
 	/// <summary>A fresh save (before may set saved values), then the scene.</summary>
 	public static void Start(string scene, Action before = null, int seed = 1)
 	{
+		if (Prefs != null) File.Delete(Prefs);
 		Prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		Log = new StringWriter();
 		Engine.Output = Log;
