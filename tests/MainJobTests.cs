@@ -214,6 +214,9 @@ public class MainJobTests
 		Transform shown = GameObject.Find("Pearls").transform;
 		Assert.True(shown.FindChild("Pearl1").gameObject.activeSelf);
 		Assert.False(shown.FindChild("Pearl2").gameObject.activeSelf);
+		SpriteRenderer body = shown.FindChild("Pearl1").FindChild("sheetMain02-01_5").GetComponent<SpriteRenderer>();
+		Play.Frames(240);
+		Assert.True(body.color.a < 0.9f);
 	}
 
 	[Fact]

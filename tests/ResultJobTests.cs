@@ -55,6 +55,9 @@ public class ResultJobTests
 		Assert.Equal(new Color(1f, 0f, 1f), Play.Get<SpriteRenderer>("body").color);
 		Assert.Equal(0.659f, Play.Get<AudioSource>("ResultController").volume);
 		Assert.Equal(Color.green, Play.Get<SpriteRenderer>("ButtonSpReward_indicator").color);
+		float overlay = Play.Get<SpriteRenderer>("powerUp").color.a;
+		Play.Frames(4);
+		Assert.InRange(Play.Get<SpriteRenderer>("powerUp").color.a, 0.55f, overlay - 0.05f);
 		Play.Tap(0f, -2.2f);
 		Play.Until("MainScene", 60);
 		Assert.Contains("KEY_MODE_POWER_UP\ti:0", Play.Saved());

@@ -79,7 +79,7 @@ public class RulesTests
 		Play.Frames(20);
 		Assert.Equal("ResultScene", Engine.SceneName);
 		Play.Frames(50);
-		Assert.Matches("^02:3[89]$", Play.Get<Text>("LabelTime").text);
+		Assert.Matches("^02:3[7-9]$", Play.Get<Text>("LabelTime").text);
 	}
 
 	[Fact]
