@@ -6,7 +6,6 @@ using Xunit;
 
 public class FrontJobTests
 {
-	static string Stamp(DateTime t) { return t.ToString("yyyy.MM.dd_HH:mm:ss"); }
 
 	[Fact]
 	public void Boot_ShowsCreditsBannersAndVideo_ThenFadesToTitle()
@@ -48,7 +47,7 @@ public class FrontJobTests
 	{
 		Play.Start("CreditScene", () => {
 			PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 0);
-			PlayerPrefs.SetString("KEY_HOLD_DATE", Stamp(DateTime.Now.AddSeconds(-298)));
+			PlayerPrefs.SetString("KEY_HOLD_DATE", Play.Stamp(DateTime.Now.AddSeconds(-298)));
 		});
 		Play.Until("TitleScene");
 		Play.Frames(2);
@@ -67,13 +66,13 @@ public class FrontJobTests
 	public void LongAbsence_RefillsPlaysOnResume_OnTitleAndResult()
 	{
 		Play.Start("TitleScene", () => PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 1));
-		PlayerPrefs.SetString("KEY_WATCHED_DATE", Stamp(DateTime.Now.AddMinutes(-67)));
+		PlayerPrefs.SetString("KEY_WATCHED_DATE", Play.Stamp(DateTime.Now.AddMinutes(-67)));
 		Engine.Pause(true);
 		Engine.Pause(false);
 		Assert.Equal(3, PlayerPrefs.GetInt("KEY_PLAY_ENABLE_COUNT", -1));
 
 		Play.Start("ResultScene", () => PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 2));
-		PlayerPrefs.SetString("KEY_WATCHED_DATE", Stamp(DateTime.Now.AddMinutes(-67)));
+		PlayerPrefs.SetString("KEY_WATCHED_DATE", Play.Stamp(DateTime.Now.AddMinutes(-67)));
 		Engine.Pause(true);
 		Engine.Pause(false);
 		Assert.Equal(":03", Play.Get<Text>("LabelRemain").text);

@@ -40,6 +40,9 @@ public static class Play
 
 	public static void Frames(int n) { Engine.Run(n); }
 
+	/// <summary>A date as TimeManager stores it.</summary>
+	public static string Stamp(DateTime t) { return t.ToString("yyyy.MM.dd_HH:mm:ss"); }
+
 	/// <summary>Steps until the scene is the given one and has started, failing after the limit.</summary>
 	public static void Until(string scene, int limit = 2000)
 	{

@@ -7,7 +7,6 @@ using Xunit;
 
 public class RulesTests
 {
-	static string Stamp(DateTime t) { return t.ToString("yyyy.MM.dd_HH:mm:ss"); }
 	static int Score { get { return int.Parse(Play.Get<Text>("LabelScore").text.Substring(6)); } }
 
 	[Fact]
@@ -37,7 +36,7 @@ public class RulesTests
 	[Fact]
 	public void TimeManager_StampsDates_RemainingTime_CapAndLongAbsence()
 	{
-		Play.Start("TitleScene", () => PlayerPrefs.SetString("KEY_HOLD_DATE", Stamp(DateTime.Now.AddSeconds(-100))));
+		Play.Start("TitleScene", () => PlayerPrefs.SetString("KEY_HOLD_DATE", Play.Stamp(DateTime.Now.AddSeconds(-100))));
 		TimeManager tm = Play.Get<TimeManager>("TimeManager");
 		Assert.InRange(tm.getRemainSec(), 198, 200);
 		Assert.Equal("03", tm.getRemainSec_mm());
@@ -46,9 +45,9 @@ public class RulesTests
 		tm.check();
 		Assert.InRange(tm.getRemainSec(), 299, 300);
 		Assert.False(tm.isManyManyTimes());
-		PlayerPrefs.SetString("KEY_WATCHED_DATE", Stamp(DateTime.Now.AddMinutes(-65)));
+		PlayerPrefs.SetString("KEY_WATCHED_DATE", Play.Stamp(DateTime.Now.AddMinutes(-65)));
 		Assert.False(tm.isManyManyTimes());
-		PlayerPrefs.SetString("KEY_WATCHED_DATE", Stamp(DateTime.Now.AddMinutes(-67)));
+		PlayerPrefs.SetString("KEY_WATCHED_DATE", Play.Stamp(DateTime.Now.AddMinutes(-67)));
 		Assert.True(tm.isManyManyTimes());
 		tm.setSave_watched_date_now();
 		Assert.Matches(@"KEY_WATCHED_DATE\ts:\d{4}\.\d\d\.\d\d_\d\d:\d\d:\d\d", Play.Saved());
@@ -71,7 +70,7 @@ public class RulesTests
 	{
 		Play.Result(0, 6, () => {
 			PlayerPrefs.SetInt("KEY_PLAY_ENABLE_COUNT", 0);
-			PlayerPrefs.SetString("KEY_HOLD_DATE", Stamp(DateTime.Now.AddSeconds(-200)));
+			PlayerPrefs.SetString("KEY_HOLD_DATE", Play.Stamp(DateTime.Now.AddSeconds(-200)));
 		});
 		Assert.InRange(Play.Get<TimeManager>("TimeManager").getRemainSec(), 158, 160);
 		Assert.Equal(0.5f, Play.Get<SpriteRenderer>("ButtonSpRetry").color.a);
