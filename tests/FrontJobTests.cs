@@ -6,7 +6,6 @@ using Xunit;
 
 public class FrontJobTests
 {
-
 	[Fact]
 	public void Boot_ShowsCreditsBannersAndVideo_ThenFadesToTitle()
 	{
