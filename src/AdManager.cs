@@ -126,25 +126,23 @@ public class AdManager : MonoBehaviour {
 		{
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARE_SUCCESS:
 			Debug.Log ("*** " + _goNameAdfurikunMovieRewardUtility + " callback: prepare success");
-			// The handler is invoked without a null check, so a status arriving before a handler
-			// is assigned throws.
-			delegateAM_Method_prepareSuccess ();
+			if (delegateAM_Method_prepareSuccess != null) delegateAM_Method_prepareSuccess ();
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.START_PLAYING:
 			Debug.Log ("*** " + _goNameAdfurikunMovieRewardUtility + " callback: start playing");
-			delegateAM_Method_startPlaying ();
+			if (delegateAM_Method_startPlaying != null) delegateAM_Method_startPlaying ();
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.FINISH_PLAYING:
 			Debug.Log ("*** " + _goNameAdfurikunMovieRewardUtility + " callback: finish playing");
-			delegateAM_Method_finishPlaying ();
+			if (delegateAM_Method_finishPlaying != null) delegateAM_Method_finishPlaying ();
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.FAILED_PLAYING:
 			Debug.Log ("*** " + _goNameAdfurikunMovieRewardUtility + " callback: failed playing");
-			delegateAM_Method_failedPlaying ();
+			if (delegateAM_Method_failedPlaying != null) delegateAM_Method_failedPlaying ();
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.CLOSED_PLAYING:
 			Debug.Log ("*** " + _goNameAdfurikunMovieRewardUtility + " callback: closed playing");
-			delegateAM_Method_closedPlaying ();
+			if (delegateAM_Method_closedPlaying != null) delegateAM_Method_closedPlaying ();
 			break;
 		// Unknown statuses are only logged and no handler is called.
 		default:

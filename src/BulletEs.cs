@@ -35,13 +35,9 @@ public class BulletEs : MonoBehaviour {
 		this._GOInstances.Add(goInstance);
 	}
 
-	/// <summary>
-	/// RemoveAt inside a forward loop skips the element that shifts into index i; that one stays
-	/// until a later call.
-	/// </summary>
 	public void deleteBulletE()
 	{
-		for (int i = 0; i < _GOInstances.Count; i++) {
+		for (int i = _GOInstances.Count - 1; i >= 0; i--) {
 			GameObject go = (GameObject)_GOInstances [i];
 			BulletE b = go.GetComponent<BulletE> ();
 			if (b.getDestoryFlag()) {

@@ -54,9 +54,7 @@ public class BulletPs : MonoBehaviour {
 
 	public void deleteBulletP()
 	{
-		// RemoveAt inside a forward loop skips the next element; that one is removed on a later
-		// sweep.
-		for (int i = 0; i < _GOInstances.Count; i++) {
+		for (int i = _GOInstances.Count - 1; i >= 0; i--) {
 			GameObject go = (GameObject)_GOInstances [i];
 			BulletP b = go.GetComponent<BulletP> ();
 			if (b.getDestoryFlag()) {

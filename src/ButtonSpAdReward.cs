@@ -250,6 +250,7 @@ public class ButtonSpAdReward : MonoBehaviour
             }
             if (_rotation_bsr_body <= -360.0f) {
                 _animation_bsr_body = false;
+                _rotation_bsr_body += 360.0f;
             }
         }
         // Shrinks by 0.05 per frame below 0.7, grows back past 1.0, then snaps to exactly 1 and
@@ -263,6 +264,7 @@ public class ButtonSpAdReward : MonoBehaviour
             }
             if (_scalePhase_bsr_body == 2) {
                 _animation_bsr_body = false;
+                _scalePhase_bsr_body = 0;
             }
             if (_go_bsr_body.transform.localScale.x < 0.7f) {
                 _scalePhase_bsr_body = 1;
@@ -284,6 +286,7 @@ public class ButtonSpAdReward : MonoBehaviour
             }
             if (_locPhase_bsr_body == 2) {
                 _animation_bsr_body = false;
+                _locPhase_bsr_body = 0;
             }
             _location_bsr_body += _velocity_bsr_body;
             _velocity_bsr_body *= 0.0f;

@@ -115,13 +115,14 @@ public class ButtonSpTransition : MonoBehaviour
             if (_locPhase == 1) {
                 _velocity = new Vector2(0.0f, _velocityY);
             }
-            // The bounds are checked before the step is applied, so the final frame can overshoot
-            // the start by one step of 0.1.
+            // The bounds are checked before the step is applied; back past the start, the button is
+            // put there and stops.
             if (_location.y < _initLoc.y - 2.0f/10.0f) {
                 _locPhase = 1;
             }
             if (_location.y > _initLoc.y) {
                 _location = _initLoc;
+                _velocity = Vector2.zero;
                 _locPhase = 2;
             }
             _location += _velocity;

@@ -125,6 +125,7 @@ public class ButtonSpWildCard : MonoBehaviour
             }
             if (_rotation <= -360.0f) {
                 _animation = false;
+                _rotation += 360.0f;
             }
         }
         if (type_ == 1) {  // scale
@@ -136,6 +137,7 @@ public class ButtonSpWildCard : MonoBehaviour
             }
             if (_scalePhase == 2) {
                 _animation = false;
+                _scalePhase = 0;
             }
             if (gameObject.transform.localScale.x < 0.7f) {
                 _scalePhase = 1;
@@ -155,6 +157,7 @@ public class ButtonSpWildCard : MonoBehaviour
             }
             if (_locPhase == 2) {
                 _animation = false;
+                _locPhase = 0;
             }
             _location += _velocity;
             _velocity *= 0.0f;

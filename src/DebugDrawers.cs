@@ -72,10 +72,9 @@ public class DebugDrawers : MonoBehaviour
 		{
 			for (int lc1 = 0; lc1 < _GOInstancesList.Count; lc1++)
 			{
-				// Destroys the objects but leaves their entries in the list, so the count keeps
-				// growing across calls.
 				Destroy(_GOInstancesList[lc1]);
 			}
+			_GOInstancesList.Clear();
 		}
 	}
 

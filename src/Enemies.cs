@@ -244,9 +244,7 @@ public class Enemies : MonoBehaviour
 	 */
 	public void deleteEnemyA()
 	{
-		// Removing at lc1 shifts the next item into lc1, and the loop then advances past it, so
-		// that item waits for the next call.
-		for (int lc1 = 0; lc1 < _GOInstancesA.Count; lc1++)
+		for (int lc1 = _GOInstancesA.Count - 1; lc1 >= 0; lc1--)
 		{
 			GameObject go = (GameObject)_GOInstancesA[lc1];
 			EnemyA ea = go.GetComponent<EnemyA>();
@@ -267,7 +265,7 @@ public class Enemies : MonoBehaviour
 	 */
 	public void deleteEnemyB()
 	{
-		for (int lc1 = 0; lc1 < _GOInstancesB.Count; lc1++)
+		for (int lc1 = _GOInstancesB.Count - 1; lc1 >= 0; lc1--)
 		{
 			GameObject go = (GameObject)_GOInstancesB[lc1];
 			EnemyB eb = go.GetComponent<EnemyB>();
@@ -287,7 +285,7 @@ public class Enemies : MonoBehaviour
 	 */
 	public void deleteEnemyC()
 	{
-		for (int lc1 = 0; lc1 < _GOInstancesC.Count; lc1++)
+		for (int lc1 = _GOInstancesC.Count - 1; lc1 >= 0; lc1--)
 		{
 			GameObject go = (GameObject)_GOInstancesC[lc1];
 			EnemyC ec = go.GetComponent<EnemyC>();
@@ -307,7 +305,7 @@ public class Enemies : MonoBehaviour
 	 */
 	public void deleteEnemyD()
 	{
-		for (int lc1 = 0; lc1 < _GOInstancesD.Count; lc1++)
+		for (int lc1 = _GOInstancesD.Count - 1; lc1 >= 0; lc1--)
 		{
 			GameObject go = (GameObject)_GOInstancesD[lc1];
 			EnemyD ed = go.GetComponent<EnemyD>();
@@ -375,17 +373,17 @@ public class Enemies : MonoBehaviour
 		Vector2 diagPos = new Vector2(0f, 0f);
 
 		// The enemy spawns at the corner of the player's quadrant.
-		if ((locationPlayer_.x > diagPos.x) && (locationPlayer_.y < diagPos.y))
+		if ((locationPlayer_.x >= diagPos.x) && (locationPlayer_.y < diagPos.y))
 		{
 			location = new Vector2(_cameraViewMaxLocVec.x, _cameraViewMinLocVec.y);
 			location += new Vector2(offset, -offset);
 		}
-		else if ((locationPlayer_.x > diagPos.x) && (locationPlayer_.y > diagPos.y))
+		else if ((locationPlayer_.x >= diagPos.x) && (locationPlayer_.y >= diagPos.y))
 		{
 			location = new Vector2(_cameraViewMaxLocVec.x, _cameraViewMaxLocVec.y);
 			location += new Vector2(offset, offset);
 		}
-		else if ((locationPlayer_.x < diagPos.x) && (locationPlayer_.y > diagPos.y))
+		else if ((locationPlayer_.x < diagPos.x) && (locationPlayer_.y >= diagPos.y))
 		{
 			location = new Vector2(_cameraViewMinLocVec.x, _cameraViewMaxLocVec.y);
 			location += new Vector2(-offset, offset);
@@ -396,7 +394,7 @@ public class Enemies : MonoBehaviour
 			location += new Vector2(-offset, -offset);
 		}
 
-		// A player exactly on an axis matches no branch, so this returns (0,0), the centre.
+		// A player exactly on an axis counts on the right or top side.
 		return location;
 	}
 

@@ -110,9 +110,8 @@ public class EnemyC : EnemyA
 			float num3 = 22.5f * 0.017453292f;
 			// If the flee direction is within 22.5° of the bullet's own travel direction, the
 			// enemy is fleeing along the bullet's path, so turning 30° to the side moves it off
-			// that line. The raw radian difference is not wrapped, so headings near ±π miss this
-			// test.
-			float num4 = num - num2;
+			// that line. The difference is wrapped into -π..π, so headings near ±π compare too.
+			float num4 = Mathf.DeltaAngle(num2 * 57.29578f, num * 57.29578f) * 0.017453292f;
 			if (Mathf.Abs(num4) < num3)
 			{
 				if (num4 > 0f)

@@ -90,7 +90,7 @@ public class EnemyD : EnemyA
 			float num = this.heading2D(a);
 			float num2 = this.heading2D(targetVel_);
 			float num3 = 22.5f * 0.017453292f;
-			float num4 = num - num2;
+			float num4 = Mathf.DeltaAngle(num2 * 57.29578f, num * 57.29578f) * 0.017453292f;
 			if (Mathf.Abs(num4) < num3)
 			{
 				if (num4 > 0f)

@@ -31,9 +31,8 @@ public class LvDesigner : MonoBehaviour {
 		
 		Vector2 r = new Vector2(1,1);
 		
-		// The modulo turns 30, 60, 90 and so on into 0 for any lv_ above 30. Level 0 matches no
-		// branch, so the default (1,1) is returned. Level 45 maps to 15.
-		if(lv_ > 30){ lv_ %= 30; }
+		// Levels above 30 wrap into 1..30: 45 maps to 15, and 60, 90 and so on map to 30.
+		if(lv_ > 30){ lv_ = (lv_ - 1) % 30 + 1; }
 		
 		if(lv_==1){
 			r.x = 3; r.y = 2;
@@ -153,14 +152,14 @@ public class LvDesigner : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Unmatched levels, including wrapped multiples of 30, get (1,1,1,540).
+	/// Unmatched levels get (1,1,1,540); levels above 30 wrap into 1..30 as above.
 	/// </summary>
 	public Vector4 get_capa_typeTotype(int lv_){
 		
 		Vector4 r = new Vector4(1,1,1,9*60);// velocity / tuneTypeMax / countOfTone / duration
 		
 		
-		if(lv_ > 30){ lv_ %= 30; }
+		if(lv_ > 30){ lv_ = (lv_ - 1) % 30 + 1; }
 		
 		
 		
@@ -434,20 +433,18 @@ public class LvDesigner : MonoBehaviour {
 		if(size_ == 4)r += 15;
 		
 		
-		// After one modulo lv_ is below 30, so the >60 and >90 checks never fire. Any level above
-		// 30 gets only +1; level 45 becomes 15 with +1.
+		// Each loop past 30 adds 1, up to +3 past 90; then the level wraps into 1..30, so level 45
+		// becomes 15 with +1.
 		if(lv_>30){ 
-			lv_ %= 30;
 			r ++;
 		}
 		if(lv_>60){ 
-			lv_ %= 30;
 			r ++;
 		}
 		if(lv_>90){ 
-			lv_ %= 30;
 			r ++;
 		}
+		if(lv_ > 30){ lv_ = (lv_ - 1) % 30 + 1; }
 		
 		if(lv_==5){
 			if(size_ == 4)r += 5;
@@ -510,7 +507,7 @@ public class LvDesigner : MonoBehaviour {
 	/// </summary>
 	public int get_devideCount(int lv_,int parentSize_){
 		
-		if(lv_ > 30){ lv_ %= 30; }
+		if(lv_ > 30){ lv_ = (lv_ - 1) % 30 + 1; }
 		
 		int r = parentSize_;
 		
@@ -536,7 +533,6 @@ public class LvDesigner : MonoBehaviour {
 			r --;
 			if(parentSize_ == 2)r ++ ;
 		}
-		// The wrap makes 30, 60 and so on 0, so level 30's rule applies only to exactly 30.
 		if(lv_==27)r = 1 ;
 		if(lv_==30)r -= 2 ;
 		

@@ -312,6 +312,10 @@ public class MainController : MonoBehaviour {
 
   //-------敵被弾(Enemy.csより通知)
   public void hitEnemy () {
+    if(_gameover) {
+      return;
+    }
+
     _score += _scoreEnemyHit;
     string scoreStr = _score.ToString();
     _scoreLabel.text = "score:" + scoreStr.PadLeft(8, '0');

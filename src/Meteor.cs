@@ -252,9 +252,11 @@ public class Meteor : MonoBehaviour {
 		
 		/// <summary>
 		/// Order matters: children are spawned from this rock's location and colour before the flag
-		/// is set and Meteors removes it.
+		/// is set and Meteors removes it. A rock already broken, e.g. by another bullet in the same
+		/// frame, takes no more hits.
 		/// </summary>
 		private void damageCompute(){
+				if(_destroyFlag){ return; }
 				_life -= 1;
 				_mainController.hitMeteor();
 				if (_life <= 0) {

@@ -197,7 +197,7 @@ public class Meteors : MonoBehaviour {
 		/// Removes every rock whose destroy flag is set, so this is called after the flag is set.
 		/// </summary>
 		public void deleteMeteor(){
-				for(int i=0; i<_GOInstances.Count; i++){
+				for(int i=_GOInstances.Count-1; i>=0; i--){
 						GameObject go_meteor = (GameObject)_GOInstances[i];
 						Meteor meteor = go_meteor.GetComponent<Meteor>();
 						if(meteor.getDestroyFlag()){

@@ -11,6 +11,7 @@ public class Particle : MonoBehaviour {
 		Vector2 _velocity;
 		Vector2 _acceleration;
 		float _lifeTimeFps;
+		float _ageFps;
 	
 		Vector2 _startVelocty;
 		Vector2 _endVelocity;
@@ -55,9 +56,9 @@ public class Particle : MonoBehaviour {
 		public void ready(){ _ready = true; }
 	
 		void Update () {
-				// A zero or negative lifetime destroys the particle on its first update before any
-				// division by it.
-				if(_lifeTimeFps <= 0){
+				// Once its lifetime has passed, or on its first update for a zero or negative lifetime,
+				// the particle is destroyed before any division by it.
+				if(_lifeTimeFps <= _ageFps){
 				 		_ready = false;
 						Destroy(this.gameObject);
 				}
@@ -87,7 +88,7 @@ public class Particle : MonoBehaviour {
 				                              _sr.color.a + colorResistanceA);
 				
 				display();
-				_lifeTimeFps -= 1;
+				_ageFps += 1;
 		}
 		
 		void checkProperties(){

@@ -20,6 +20,8 @@ public class FrontJobTests
 		Play.Frames(1);
 		Assert.False(sdk.bannerAd[0].shown || sdk.bannerAd[1].shown);
 		Assert.True(Play.Get<AdManager>("AdManager").isPreparedMovieReward());
+		// The SDK may report a status before any screen has set a handler for it.
+		Play.Get<AdManager>("AdManager").MovieRewardCallback(new System.Collections.ArrayList { (int)AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARE_SUCCESS });
 		Play.Frames(100);
 		Assert.Equal("CreditScene", Engine.SceneName);
 		Assert.False(GameObject.Find("Indicators") != null);

@@ -89,12 +89,17 @@ public class MainJobTests
 		Assert.Equal("score:00000010", Score);
 		Assert.NotEqual(Vector3.zero, GameObject.Find("MainNode").transform.position);
 		Assert.Equal("hit01", Play.Get<SoundController>("SoundController").GetComponents<AudioSource>()[1].oneShots[0].name);
+		// Two bullets on its last life in one frame break it once.
+		Play.Get<BulletPs>("BulletPs").addBullet(m.transform.position, 0f);
 		Shoot(m);
 		Assert.Equal(4, Ms.getMeteorsCount());
 		Assert.Equal("score:00000120", Score);
-		Assert.NotNull(GameObject.Find("Particles02explode(Clone)"));
+		Transform spark = GameObject.Find("Particles02explode(Clone)").transform.GetChild(0);
+		float scale = spark.localScale.x;
+		Play.Frames(20);
+		Assert.Equal(scale - 20 * 0.7f / 30f, spark.localScale.x, 3);
 		Assert.Contains(Play.Get<SoundController>("SoundController").GetComponents<AudioSource>()[0].oneShots, c => c.name == "explosion01");
-		Play.Frames(60);
+		Play.Frames(40);
 		Assert.Equal(Vector3.zero, GameObject.Find("MainNode").transform.position);
 	}
 

@@ -18,8 +18,8 @@ public class RulesTests
 		Assert.Equal(new Vector2(4f, 3f), ld.get_count_size(3, 4));
 		Assert.Equal(new Vector2(4f, 2f), ld.get_count_size(21, 3));
 		Assert.Equal(ld.get_count_size(15, 3), ld.get_count_size(45, 3));
-		Assert.Equal(new Vector2(1f, 1f), ld.get_count_size(60, 3));
-		Assert.Equal(new Vector4(1f, 1f, 1f, 540f), ld.get_capa_typeTotype(60));
+		Assert.Equal(new Vector2(5f, 3f), ld.get_count_size(60, 3));
+		Assert.Equal(new Vector4(5f, 4f, 4f, 60f), ld.get_capa_typeTotype(60));
 		Assert.Equal(ld.get_capa_typeTotype(16), ld.get_capa_typeTotype(46));
 		Assert.Equal(19, ld.get_life(1, 4));
 		Assert.Equal(2 + 1 + 15, ld.get_life(45, 2));
