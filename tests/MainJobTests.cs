@@ -94,7 +94,9 @@ public class MainJobTests
 		Shoot(m);
 		Assert.Equal(4, Ms.getMeteorsCount());
 		Assert.Equal("score:00000120", Score);
-		Transform spark = GameObject.Find("Particles02explode(Clone)").transform.GetChild(0);
+		GameObject explode = GameObject.Find("Particles02explode(Clone)");
+		Assert.NotNull(explode);
+		Transform spark = explode.transform.GetChild(0);
 		float scale = spark.localScale.x;
 		Play.Frames(20);
 		Assert.Equal(scale - 20 * 0.7f / 30f, spark.localScale.x, 3);
