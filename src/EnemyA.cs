@@ -118,9 +118,9 @@ public class EnemyA : MonoBehaviour
 
 	private DebugDrawers _dds;
 
-	public EnemyA.State _state;
+	public State _state;
 
-	public EnemyA.StateExecute _stateExecute;
+	public StateExecute _stateExecute;
 
 	/// <summary>
 	/// Must be called once after spawning and before the first Update; every scene object looked up
@@ -155,8 +155,8 @@ public class EnemyA : MonoBehaviour
 		this._go_ld = GameObject.Find("LvDesigner");
 		this._ld = this._go_ld.GetComponent<LvDesigner>();
 
-		this._state = EnemyA.State.kAppearing;
-		this._stateExecute = EnemyA.StateExecute.kExecuteWandering;
+		this._state = State.kAppearing;
+		this._stateExecute = StateExecute.kExecuteWandering;
 		this._location = location_;
 		this._velocity = velocity_;
 		this._acceleration = new Vector2(0f, 0f);
@@ -164,17 +164,16 @@ public class EnemyA : MonoBehaviour
 		// computed once here, so later camera moves or resizes are not seen.
 		this._topRightComeback = Camera.main.ViewportToWorldPoint(new Vector2(1f, 1f));
 		this._bottomLeftComeback = Camera.main.ViewportToWorldPoint(new Vector2(0f, 0f));
-		float num = this._marginComeback;
-		this._topRightComeback += new Vector2(-num, -num);
-		this._bottomLeftComeback += new Vector2(num, num);
+		this._topRightComeback += new Vector2(-this._marginComeback, -this._marginComeback);
+		this._bottomLeftComeback += new Vector2(this._marginComeback, this._marginComeback);
 
 		// For the first second the enemy keeps its spawn velocity and does not steer or shoot,
 		// because Update only runs updateActions in kExecuting.
-		base.StartCoroutine(DelayMethodSecond(1f, delegate
+		this.StartCoroutine(DelayMethodSecond(1f, delegate
 		{
-			this._state = EnemyA.State.kExecuting;
+			this._state = State.kExecuting;
 		}));
-		base.transform.position = this._location;
+		this.transform.position = this._location;
 		this._sc.effectEnemySpawn01();
 	}
 
@@ -190,13 +189,13 @@ public class EnemyA : MonoBehaviour
 			this._mainController.hitEnemy();
 			// The returned name "none" means no pearl drops for this stage level; otherwise the
 			// named pearl object is moved to where the enemy died.
-			string a = this._ld.get_pearlName_byEnemy(this._mainController.getStageLv());
-			if (a != "none")
+			string pearlName = this._ld.get_pearlName_byEnemy(this._mainController.getStageLv());
+			if (pearlName != "none")
 			{
-				GameObject gameObject = GameObject.Find(a);
-				if (gameObject != null)
+				GameObject pearl = GameObject.Find(pearlName);
+				if (pearl != null)
 				{
-					gameObject.transform.position = this._location;
+					pearl.transform.position = this._location;
 					this._ld.setPermitPearlAppear(false);
 				}
 			}
@@ -249,12 +248,12 @@ public class EnemyA : MonoBehaviour
 	/// </summary>
 	private void checkProperties()
 	{
-		this._location = base.transform.position;
+		this._location = this.transform.position;
 	}
 
 	private void display()
 	{
-		base.transform.position = this._location;
+		this.transform.position = this._location;
 		// Rotation is only updated for nonzero velocity, because Atan2 of a zero vector would snap
 		// the sprite to face along +x.
 		if (this._velocity.magnitude > 0f)
@@ -266,7 +265,7 @@ public class EnemyA : MonoBehaviour
 	private void Update()
 	{
 		this.checkProperties();
-		if (this._state == EnemyA.State.kExecuting)
+		if (this._state == State.kExecuting)
 		{
 			this.updateActions();
 		}
@@ -284,39 +283,37 @@ public class EnemyA : MonoBehaviour
 	/// </summary>
 	public virtual void updateActions()
 	{
-		this._stateExecute = EnemyA.StateExecute.kExecuteWandering;
+		this._stateExecute = StateExecute.kExecuteWandering;
 		if (this._ms.getMeteorsCount() != 0)
 		{
 			Vector3 nearMeteorLocAndRadius = this._ms.getNearMeteorLocAndRadius(this._location);
-			Vector2 a = new Vector2(nearMeteorLocAndRadius.x, nearMeteorLocAndRadius.y);
-			Vector2 a2 = a - this._location;
-			float z = nearMeteorLocAndRadius.z;
+			Vector2 meteorLocation = new Vector2(nearMeteorLocAndRadius.x, nearMeteorLocAndRadius.y);
 			// Gap to the meteor's surface, where z is its radius. A non-positive gap (already
 			// overlapping) causes no avoidance.
-			float num = a2.magnitude - z;
-			if (num > 0f && num < this._avoidDistance)
+			float gap = (meteorLocation - this._location).magnitude - nearMeteorLocAndRadius.z;
+			if (gap > 0f && gap < this._avoidDistance)
 			{
-				this._stateExecute = EnemyA.StateExecute.kExecuteAvoiding;
-				this.avoid(a, this._maxSpeedAvoidMeteor, this._maxForceAvoidMeteor);
+				this._stateExecute = StateExecute.kExecuteAvoiding;
+				this.avoid(meteorLocation, this._maxSpeedAvoidMeteor, this._maxForceAvoidMeteor);
 			}
 		}
 		if (this._location.x < this._bottomLeftComeback.x || this._location.x > this._topRightComeback.x || this._location.y > this._topRightComeback.y || this._location.y < this._bottomLeftComeback.y)
 		{
-			this._stateExecute = EnemyA.StateExecute.kExecuteComebacking;
+			this._stateExecute = StateExecute.kExecuteComebacking;
 			this.comeback(this._topRightComeback, this._bottomLeftComeback, this._maxSpeedComeback, this._maxForceComeback);
 		}
 		// Any non-wander frame resets the wander angle, so wandering starts again from a fresh
 		// heading rather than an old drift.
-		if (this._stateExecute != EnemyA.StateExecute.kExecuteWandering)
+		if (this._stateExecute != StateExecute.kExecuteWandering)
 		{
 			this.resetWanderTheta();
 		}
-		if (this._stateExecute != EnemyA.StateExecute.kExecuteAvoiding && this._stateExecute != EnemyA.StateExecute.kExecuteComebacking)
+		if (this._stateExecute != StateExecute.kExecuteAvoiding && this._stateExecute != StateExecute.kExecuteComebacking)
 		{
-			this._stateExecute = EnemyA.StateExecute.kExecuteWandering;
+			this._stateExecute = StateExecute.kExecuteWandering;
 			this.wander(this._wanderR, this._wanderD, this._wanderThetaChange);
 		}
-		if (this._stateExecute == EnemyA.StateExecute.kExecuteWandering)
+		if (this._stateExecute == StateExecute.kExecuteWandering)
 		{
 			this.shootPlayer(this._aimDegShootPlayer, this._distFromPlayer, this._distMinShootPlayer);
 		}
@@ -335,15 +332,14 @@ public class EnemyA : MonoBehaviour
 	public void wander(float wanderR_, float wanderD_, float wanderThetaChange_)
 	{
 		this._wanderTheta += UnityEngine.Random.Range(-wanderThetaChange_, wanderThetaChange_);
-		Vector2 a = this._velocity;
-		a.Normalize();
-		a *= wanderD_;
-		a += this._location;
-		float d = this.heading2D(this._velocity);
-		Vector2 a2 = new Vector2(Mathf.Cos(this._wanderTheta + d), Mathf.Sin(this._wanderTheta + d));
-		a2 *= wanderR_;
-		Vector2 vector = a + a2;
-		this.seek(vector, this._maxSpeedWanderSeek, this._maxForceWanderSeek);
+		Vector2 circleCenter = this._velocity;
+		circleCenter.Normalize();
+		circleCenter *= wanderD_;
+		circleCenter += this._location;
+		float heading = this.heading2D(this._velocity);
+		Vector2 circleOffset = new Vector2(Mathf.Cos(this._wanderTheta + heading), Mathf.Sin(this._wanderTheta + heading));
+		circleOffset *= wanderR_;
+		this.seek(circleCenter + circleOffset, this._maxSpeedWanderSeek, this._maxForceWanderSeek);
 	}
 
 	/// <summary>
@@ -353,12 +349,12 @@ public class EnemyA : MonoBehaviour
 	/// </summary>
 	public void seek(Vector2 target_, float maxSpeed_, float maxForce_)
 	{
-		Vector2 a = target_ - this._location;
-		a.Normalize();
-		a *= maxSpeed_;
-		Vector2 a2 = a - this._velocity;
-		a2 = this.vectorLimit(a2, maxForce_);
-		this.applyForce(a2);
+		Vector2 desired = target_ - this._location;
+		desired.Normalize();
+		desired *= maxSpeed_;
+		Vector2 steer = desired - this._velocity;
+		steer = this.vectorLimit(steer, maxForce_);
+		this.applyForce(steer);
 	}
 
 	/// <summary>
@@ -366,13 +362,13 @@ public class EnemyA : MonoBehaviour
 	/// </summary>
 	public void avoid(Vector2 target_, float maxSpeed_, float maxForce_)
 	{
-		Vector2 a = target_ - this._location;
-		a.Normalize();
-		a *= -1f;
-		a *= maxSpeed_;
-		Vector2 a2 = a - this._velocity;
-		a2 = this.vectorLimit(a2, maxForce_);
-		this.applyForce(a2);
+		Vector2 desired = target_ - this._location;
+		desired.Normalize();
+		desired *= -1f;
+		desired *= maxSpeed_;
+		Vector2 steer = desired - this._velocity;
+		steer = this.vectorLimit(steer, maxForce_);
+		this.applyForce(steer);
 	}
 
 	/// <summary>
@@ -381,30 +377,30 @@ public class EnemyA : MonoBehaviour
 	/// </summary>
 	public void comeback(Vector2 topRight_, Vector2 bottomLeft_, float maxSpeed_, float maxForce_)
 	{
-		Vector2 a = new Vector2(0f, 0f);
+		Vector2 desired = new Vector2(0f, 0f);
 		if (this._location.x < this._bottomLeftComeback.x)
 		{
-			a = new Vector2(maxSpeed_, this._velocity.y);
+			desired = new Vector2(maxSpeed_, this._velocity.y);
 		}
 		else if (this._location.x > this._topRightComeback.x)
 		{
-			a = new Vector2(-maxSpeed_, this._velocity.y);
+			desired = new Vector2(-maxSpeed_, this._velocity.y);
 		}
 		if (this._location.y > this._topRightComeback.y)
 		{
-			a = new Vector2(this._velocity.x, -maxSpeed_);
+			desired = new Vector2(this._velocity.x, -maxSpeed_);
 		}
 		else if (this._location.y < this._bottomLeftComeback.y)
 		{
-			a = new Vector2(this._velocity.x, maxSpeed_);
+			desired = new Vector2(this._velocity.x, maxSpeed_);
 		}
-		if (a.x != 0f || a.y != 0f)
+		if (desired.x != 0f || desired.y != 0f)
 		{
-			a.Normalize();
-			a *= maxSpeed_;
-			Vector2 a2 = a - this._velocity;
-			a2 = this.vectorLimit(a2, maxForce_);
-			this.applyForce(a2);
+			desired.Normalize();
+			desired *= maxSpeed_;
+			Vector2 steer = desired - this._velocity;
+			steer = this.vectorLimit(steer, maxForce_);
+			this.applyForce(steer);
 		}
 	}
 
@@ -415,23 +411,22 @@ public class EnemyA : MonoBehaviour
 	/// </summary>
 	public void shootPlayer(float aimDeg_, float distFindPlayer_, float distMinShootPlayer_)
 	{
-		Vector2 location = this._pl.getLocation();
-		Vector2 a = location - this._location;
-		float magnitude = a.magnitude;
-		if (magnitude > distFindPlayer_)
+		Vector2 toPlayer = this._pl.getLocation() - this._location;
+		float distance = toPlayer.magnitude;
+		if (distance > distFindPlayer_)
 		{
 			return;
 		}
-		if (magnitude < distMinShootPlayer_)
+		if (distance < distMinShootPlayer_)
 		{
 			return;
 		}
-		float num = this.heading2D(a) * 57.29578f;
-		float num2 = this.heading2D(this._velocity) * 57.29578f;
+		float playerDeg = this.heading2D(toPlayer) * Mathf.Rad2Deg;
+		float headingDeg = this.heading2D(this._velocity) * Mathf.Rad2Deg;
 		// DeltaAngle wraps the difference into -180..180, so headings near ±180° compare
 		// correctly.
-		float num3 = Mathf.DeltaAngle(num2, num);
-		if (Mathf.Abs(num3) < aimDeg_)
+		float deltaDeg = Mathf.DeltaAngle(headingDeg, playerDeg);
+		if (Mathf.Abs(deltaDeg) < aimDeg_)
 		{
 			this.shootBullet();
 		}
@@ -445,15 +440,14 @@ public class EnemyA : MonoBehaviour
 		}
 		// The bullet spawns 0.8 units ahead along the heading so it does not start inside the
 		// shooter's own trigger.
-		Vector2 a = this._velocity;
-		a.Normalize();
-		a *= 0.8f;
-		Vector2 location_ = this._location + a;
-		this._bes.addBullet(location_, this.heading2D(this._velocity) * 57.29578f, this._bulletLifeTimeFps, this._bulletSpeed);
+		Vector2 muzzleOffset = this._velocity;
+		muzzleOffset.Normalize();
+		muzzleOffset *= 0.8f;
+		this._bes.addBullet(this._location + muzzleOffset, this.heading2D(this._velocity) * Mathf.Rad2Deg, this._bulletLifeTimeFps, this._bulletSpeed);
 		this._readyShootPlayer = false;
 		this._sc.effectEnemyShoot01();
 		// Cooldown is counted in frames, not seconds, so it scales with frame rate.
-		base.StartCoroutine(DelayMethodFps(this._reloadTimeShootPlayerFps, delegate
+		this.StartCoroutine(DelayMethodFps(this._reloadTimeShootPlayerFps, delegate
 		{
 			this._readyShootPlayer = true;
 		}));
@@ -461,16 +455,15 @@ public class EnemyA : MonoBehaviour
 
 	public float heading2D(Vector2 vec_)
 	{
-		float result = Mathf.Atan2(vec_.y, vec_.x);
-		return result;
+		return Mathf.Atan2(vec_.y, vec_.x);
 	}
 
 	public Vector2 vectorLimit(Vector2 vector_, float max_)
 	{
 		// Compares squared lengths to avoid a square root; only vectors longer than max_ are
 		// scaled down.
-		float num = vector_.x * vector_.x + vector_.y * vector_.y;
-		if (num > max_ * max_)
+		float sqrMagnitude = vector_.x * vector_.x + vector_.y * vector_.y;
+		if (sqrMagnitude > max_ * max_)
 		{
 			vector_.Normalize();
 			vector_ *= max_;
@@ -480,8 +473,8 @@ public class EnemyA : MonoBehaviour
 
 	public void lookingDirection(Vector2 dir_)
 	{
-		float z = Mathf.Atan2(dir_.y, dir_.x) * 57.29578f;
-		base.transform.rotation = Quaternion.Euler(0f, 0f, z);
+		float angle = Mathf.Atan2(dir_.y, dir_.x) * Mathf.Rad2Deg;
+		this.transform.rotation = Quaternion.Euler(0f, 0f, angle);
 	}
 
 	public void applyForce(Vector2 force_)
@@ -493,7 +486,6 @@ public class EnemyA : MonoBehaviour
 	{
 		yield return new WaitForSeconds(waitTime);
 		action();
-		yield break;
 	}
 
 	private IEnumerator DelayMethodFps(int delayFrameCount, Action action)
@@ -503,6 +495,5 @@ public class EnemyA : MonoBehaviour
 			yield return null;
 		}
 		action();
-		yield break;
 	}
 }

@@ -28,7 +28,7 @@ public class EnemyB : EnemyA
 
 	public int _bulletRemainCountInMagazine;
 
-	public EnemyB.StateExecuteB _stateExecuteB;
+	public StateExecuteB _stateExecuteB;
 
 	private bool _readySnipePlayer = true;
 
@@ -43,49 +43,45 @@ public class EnemyB : EnemyA
 	/// </summary>
 	public override void updateActions()
 	{
-		this._stateExecuteB = EnemyB.StateExecuteB.kExecuteWandering_B;
+		this._stateExecuteB = StateExecuteB.kExecuteWandering_B;
 		if (this._ms.getMeteorsCount() != 0)
 		{
 			Vector3 nearMeteorLocAndRadius = this._ms.getNearMeteorLocAndRadius(this._location);
-			Vector2 a = new Vector2(nearMeteorLocAndRadius.x, nearMeteorLocAndRadius.y);
-			Vector2 a2 = a - this._location;
-			float z = nearMeteorLocAndRadius.z;
-			float num = a2.magnitude - z;
-			if (num > 0f && num < this._avoidDistance)
+			Vector2 meteorLocation = new Vector2(nearMeteorLocAndRadius.x, nearMeteorLocAndRadius.y);
+			float gap = (meteorLocation - this._location).magnitude - nearMeteorLocAndRadius.z;
+			if (gap > 0f && gap < this._avoidDistance)
 			{
-				this._stateExecuteB = EnemyB.StateExecuteB.kExecuteAvoiding_B;
-				this.avoid(a, this._maxSpeedAvoidMeteor, this._maxForceAvoidMeteor);
+				this._stateExecuteB = StateExecuteB.kExecuteAvoiding_B;
+				this.avoid(meteorLocation, this._maxSpeedAvoidMeteor, this._maxForceAvoidMeteor);
 			}
 		}
 		if (this._location.x < this._bottomLeftComeback.x || this._location.x > this._topRightComeback.x || this._location.y > this._topRightComeback.y || this._location.y < this._bottomLeftComeback.y)
 		{
-			this._stateExecuteB = EnemyB.StateExecuteB.kExecuteComebacking_B;
+			this._stateExecuteB = StateExecuteB.kExecuteComebacking_B;
 			this.comeback(this._topRightComeback, this._bottomLeftComeback, this._maxSpeedComeback, this._maxForceComeback);
 		}
 		// findPlayerToSnipe is checked last, so it is skipped whenever an earlier condition
 		// already fails.
-		if (this._stateExecuteB != EnemyB.StateExecuteB.kExecuteAvoiding_B && this._stateExecuteB != EnemyB.StateExecuteB.kExecuteComebacking_B && !this._reloadingMagazine && this.findPlayerToSnipe(this._distSnipePlayer, this._distMinSnipePlayer))
+		if (this._stateExecuteB != StateExecuteB.kExecuteAvoiding_B && this._stateExecuteB != StateExecuteB.kExecuteComebacking_B && !this._reloadingMagazine && this.findPlayerToSnipe(this._distSnipePlayer, this._distMinSnipePlayer))
 		{
-			this._stateExecuteB = EnemyB.StateExecuteB.kExecuteSniping_B;
+			this._stateExecuteB = StateExecuteB.kExecuteSniping_B;
 			this.snipe();
 		}
-		if (this._stateExecuteB != EnemyB.StateExecuteB.kExecuteWandering_B)
+		if (this._stateExecuteB != StateExecuteB.kExecuteWandering_B)
 		{
 			this.resetWanderTheta();
 		}
-		if (this._stateExecuteB != EnemyB.StateExecuteB.kExecuteAvoiding_B && this._stateExecuteB != EnemyB.StateExecuteB.kExecuteComebacking_B && this._stateExecuteB != EnemyB.StateExecuteB.kExecuteSniping_B)
+		if (this._stateExecuteB != StateExecuteB.kExecuteAvoiding_B && this._stateExecuteB != StateExecuteB.kExecuteComebacking_B && this._stateExecuteB != StateExecuteB.kExecuteSniping_B)
 		{
-			this._stateExecuteB = EnemyB.StateExecuteB.kExecuteWandering_B;
+			this._stateExecuteB = StateExecuteB.kExecuteWandering_B;
 			this.wander(this._wanderR, this._wanderD, this._wanderThetaChange);
 		}
 	}
 
 	private bool findPlayerToSnipe(float distSnipePlayer_, float distMinSnipePlayer_)
 	{
-		Vector2 location = this._pl.getLocation();
-		Vector2 a = location - this._location;
-		float magnitude = a.magnitude;
-		return magnitude <= distSnipePlayer_ && magnitude >= distMinSnipePlayer_;
+		float distance = (this._pl.getLocation() - this._location).magnitude;
+		return distance <= distSnipePlayer_ && distance >= distMinSnipePlayer_;
 	}
 
 	/// <summary>
@@ -98,18 +94,16 @@ public class EnemyB : EnemyA
 		{
 			return;
 		}
-		Vector2 location = this._pl.getLocation();
-		Vector2 dir_ = location - this._location;
-		this.lookingDirection(dir_);
+		Vector2 toPlayer = this._pl.getLocation() - this._location;
+		this.lookingDirection(toPlayer);
 		// Velocity and force are cleared so the shot leaves from a standing position facing the
 		// player.
 		this._velocity *= 0f;
 		this._acceleration *= 0f;
-		Vector2 a = dir_;
-		a.Normalize();
-		a *= 0.8f;
-		Vector2 location_ = this._location + a;
-		this._bes.addBullet(location_, this.heading2D(a) * 57.29578f, this._bulletLifeTimeFps, this._bulletSpeed);
+		Vector2 muzzleOffset = toPlayer;
+		muzzleOffset.Normalize();
+		muzzleOffset *= 0.8f;
+		this._bes.addBullet(this._location + muzzleOffset, this.heading2D(muzzleOffset) * Mathf.Rad2Deg, this._bulletLifeTimeFps, this._bulletSpeed);
 		this._readySnipePlayer = false;
 		this._bulletRemainCountInMagazine--;
 		// Uses <= 0 so a magazine set to zero or negative in the inspector still triggers a reload
@@ -117,14 +111,14 @@ public class EnemyB : EnemyA
 		if (this._bulletRemainCountInMagazine <= 0)
 		{
 			this._reloadingMagazine = true;
-			base.StartCoroutine(DelayMethodFps(this._reloadMagazineTimeFps, delegate
+			this.StartCoroutine(DelayMethodFps(this._reloadMagazineTimeFps, delegate
 			{
 				this._bulletRemainCountInMagazine = this._bulletCountMaxInMagazine;
 				this._reloadingMagazine = false;
 			}));
 		}
 		this._sc.effectEnemyShoot01();
-		base.StartCoroutine(DelayMethodFps(this._reloadTimeShootPlayerFps, delegate
+		this.StartCoroutine(DelayMethodFps(this._reloadTimeShootPlayerFps, delegate
 		{
 			this._readySnipePlayer = true;
 		}));
@@ -137,6 +131,5 @@ public class EnemyB : EnemyA
 			yield return null;
 		}
 		action();
-		yield break;
 	}
 }
