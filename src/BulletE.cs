@@ -33,7 +33,7 @@ public class BulletE : MonoBehaviour {
 		_location = locFrom_;
 		// Velocity points along rotation_ degrees, so speed_ is world units per frame, not per
 		// second.
-		_velocity = new Vector2((float)Mathf.Cos(rotation_ * Mathf.Deg2Rad), (float)Mathf.Sin(rotation_ * Mathf.Deg2Rad));
+		_velocity = new Vector2(Mathf.Cos(rotation_ * Mathf.Deg2Rad), Mathf.Sin(rotation_ * Mathf.Deg2Rad));
 		_velocity.Normalize ();
 		_velocity *= speed_;		//速度倍率
 		_lifeTime = lifeTimeFps_;

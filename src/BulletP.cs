@@ -36,7 +36,7 @@ public class BulletP : MonoBehaviour {
 
 
 		_location = locFrom_;
-		_velocity = new Vector2((float)Mathf.Cos(rotation_ * Mathf.Deg2Rad), (float)Mathf.Sin(rotation_ * Mathf.Deg2Rad));		
+		_velocity = new Vector2(Mathf.Cos(rotation_ * Mathf.Deg2Rad), Mathf.Sin(rotation_ * Mathf.Deg2Rad));		
 		_velocity.Normalize();
 		_velocity *= speed_;	//速度倍率
 		_lifeTime = lifeTime_;

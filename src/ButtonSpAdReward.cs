@@ -384,6 +384,5 @@ public class ButtonSpAdReward : MonoBehaviour
             yield return null;
         }
         action();
-        yield break;
     }
 }

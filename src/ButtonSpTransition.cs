@@ -147,6 +147,5 @@ public class ButtonSpTransition : MonoBehaviour
             yield return null;
         }
         action();
-        yield break;
     }
 }

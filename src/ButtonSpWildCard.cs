@@ -189,6 +189,5 @@ public class ButtonSpWildCard : MonoBehaviour
             yield return null;
         }
         action();
-        yield break;
     }
 }

@@ -23,7 +23,7 @@ public class FrontFader : MonoBehaviour
 
 	private void Start()
 	{
-		this._sr = base.GetComponent<SpriteRenderer>();
+		this._sr = this.GetComponent<SpriteRenderer>();
 		if (this._state == 0)
 		{
 			this._color.a = 1f;

@@ -26,10 +26,8 @@ public class ImageTako : MonoBehaviour
 	/// </summary>
 	public void setColor(Color color_)
 	{
-		SpriteRenderer component = this._body.GetComponent<SpriteRenderer>();
-		SpriteRenderer component2 = this._turret.GetComponent<SpriteRenderer>();
-		component.color = color_;
-		component2.color = color_;
+		this._body.GetComponent<SpriteRenderer>().color = color_;
+		this._turret.GetComponent<SpriteRenderer>().color = color_;
 		this._srPower.color = new Color(1f, 1f, 1f, 1f);
 		this.powerUp_anim01();
 	}
@@ -37,14 +35,9 @@ public class ImageTako : MonoBehaviour
 	private void powerUp_anim01()
 	{
 		// Pulses the overlay's alpha between 1 and 0.55 every 0.12 seconds, looping.
-		iTween.ColorTo(this._powerUp, iTween.Hash(new object[]
-		{
-			"alpha",
-			0.55,
-			"time",
-			0.12f,
-			"looptype",
-			"pingpong"
-		}));
+		iTween.ColorTo(this._powerUp, iTween.Hash(
+			"alpha", 0.55,
+			"time", 0.12f,
+			"looptype", "pingpong"));
 	}
 }
