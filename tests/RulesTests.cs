@@ -1,4 +1,4 @@
-// The rules the jobs rest on: level tables, cooldown dates, play count, pearls, score table,
+// The rules the game rests on: level tables, cooldown dates, play count, pearls, score table,
 // combos, enemy hits and the power modes.
 using System;
 using UnityEngine;

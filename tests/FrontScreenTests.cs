@@ -1,10 +1,10 @@
-// Jobs 1-5 and 17-19: boot, title, cooldown, long absence, info, delete, banners, own ad.
+// The front screens: boot, title, cooldown, long absence, info, delete, banners, own ad.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class FrontJobTests
+public class FrontScreenTests
 {
 	[Fact]
 	public void Boot_ShowsCreditsBannersAndVideo_ThenFadesToTitle()

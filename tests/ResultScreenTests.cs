@@ -1,10 +1,10 @@
-// Jobs 14-16: the result screen, the rewarded ad and the power-up button.
+// The result screen, the rewarded ad and the power-up button.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ResultJobTests
+public class ResultScreenTests
 {
 	static string Today { get { return DateTime.Now.ToString("yyyy.MM.dd"); } }
 	static string Text(string name) { return Play.Get<Text>(name).text; }

@@ -1,10 +1,10 @@
-// Jobs 6-13 and 20: the main game, from the start message to game over.
+// The main game, from the start message to game over, and the debug lines.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MainJobTests
+public class MainGameTests
 {
 	static MainController Mc { get { return Play.Get<MainController>("MainController"); } }
 	static Meteors Ms { get { return Play.Get<Meteors>("Meteors"); } }
